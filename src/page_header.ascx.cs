@@ -18,7 +18,7 @@ namespace B2Bsite
 				strState+=" <a href=\"myinfo/info_frame.aspx\" target=_blank>站内信</a>";
 			}
 			else
-				strState="<a href=\"User_Login.aspx\">登录</a>";
+				strState="<a href=\"User_login.aspx\">登录</a>";
 				
 		}
 

@@ -24,7 +24,7 @@ namespace B2Bsite.myinfo
 				strState+=" <a href=\"../myinfo/info_frame.aspx\" target=_blank>站内信</a>";
 			}
 			else
-				strState="<a href=\"../User_Login.aspx\">登录</a>";
+				strState="<a href=\"../User_login.aspx\">登录</a>";
 		}
 
 		#region Web 窗体设计器生成的代码

@@ -1,0 +1,38 @@
+namespace B2Bsite
+{
+	using System;
+	using System.Web;
+
+	/// <summary>
+	/// User_Exit 的摘要说明。退出登录，回到首页。
+	/// </summary>
+	public class User_Exit : System.Web.UI.Page
+	{
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			Session.Abandon();
+			Response.Redirect("default.aspx");
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+	}
+}
