@@ -45,6 +45,17 @@ namespace B2Bsite
 			return dr;
 		}
 
+		/// <summary>
+		/// Runs sql with its parameters. Closing the reader also closes the connection.
+		/// </summary>
+		public SqlDataReader ExecuteReader(string sql,params SqlParameter[] parameters)
+		{
+			cmd=new SqlCommand(sql,conn);
+			cmd.Parameters.AddRange(parameters);
+			dr=cmd.ExecuteReader(CommandBehavior.CloseConnection);
+			return dr;
+		}
+
 		public void ExecuteNonQuery(string sql)
 		{
 			cmd=new SqlCommand(sql,conn);

@@ -62,7 +62,7 @@ namespace B2Bsite
 					dianpuid=Request.QueryString["id"].ToString();
 			
 					//店铺的logo
-					shopLogo.Src="showProductshopLogo.aspx?id="+dianpuid;
+					shopLogo.Src="showProductShopLogo.aspx?id="+dianpuid;
 
 					//店铺的信息
 					SqlConnection myConn=new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["ConnStr"]);

@@ -39,7 +39,7 @@ namespace B2Bsite
 					shopinfo="<TR><TD><FONT color=#cccccc>★</FONT></TD>\n";
 					shopinfo+="<TD><A href=\"DP_DianPuSet.aspx\" target=myshop_list >[店铺]基本设置</A></TD></TR>\n";
 					shopinfo+="<TR><TD><FONT color=#cccccc>★</FONT></TD>\n";
-					shopinfo+="<TD><a href=\"DP_DianPugonggao.aspx\" target=myshop_list>[店铺]公告设置</a></TD>\n";
+					shopinfo+="<TD><a href=\"DP_DianPuGongGao.aspx\" target=myshop_list>[店铺]公告设置</a></TD>\n";
 					shopinfo+="</TR>\n";
 				}
 				else
