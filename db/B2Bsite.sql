@@ -81,6 +81,7 @@ CREATE TABLE tells (
 INSERT INTO Users(UserName,UserPassword,VMoney) VALUES(N'zhangsan',N'123456',1000);
 INSERT INTO Users(UserName,UserPassword,VMoney) VALUES(N'lisi',N'123456',1000);
 INSERT INTO Users(UserName,UserPassword,VMoney) VALUES(N'wangwu',N'123456',50);
+INSERT INTO Users(UserName,UserPassword,VMoney) VALUES(N'zhaoliu',N'123456',1000);
 
 INSERT INTO PType(parentId,category_name) VALUES(0,N'数码产品');
 INSERT INTO PType(parentId,category_name) VALUES(0,N'服装鞋帽');

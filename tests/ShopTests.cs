@@ -1,31 +1,30 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>zhangsan sells: the first test that needs the shop opens it.</summary>
+/// <summary>Sellers (zhangsan's shop 张三数码, zhaoliu's 赵六百货): the first test that needs a shop opens it.</summary>
 public static class Seller
 {
 	public static readonly byte[] Jpeg = { 0xFF, 0xD8, 0xFF, 0xE0, 0, 0x10, (byte)'J', (byte)'F', (byte)'I', (byte)'F', 0, 1, 2, 3, 0xFF, 0xD9 };
-	static readonly object once = new object();
-	static string shopId;
+	static readonly Dictionary<string, string> shops = new Dictionary<string, string>();
 
-	public static Browser SignIn()
+	public static Browser SignIn(string user = "zhangsan")
 	{
-		Browser browser = Browser.SignedIn("zhangsan");
-		lock (once)
+		Browser browser = Browser.SignedIn(user);
+		lock (shops)
 		{
-			if (shopId == null)
+			if (!shops.ContainsKey(user))
 			{
 				browser.Get("DP_kaidian.aspx");
 				browser.Post("Submit2", ("uploadFile", "shop.jpg", Jpeg),
-					("TextBox1", "张三数码"), ("TextBox3", "手机"), ("DJieshao", "张三的店"));
+					("TextBox1", user == "zhangsan" ? "张三数码" : "赵六百货"), ("TextBox3", "手机"), ("DJieshao", "好店"));
 				Assert.Contains("alert('恭喜！！！注册成功！！！')", browser.Html);
-				shopId = ShopIdOf(browser);
+				shops[user] = ShopIdOf(browser);
 			}
 		}
 		return browser;
 	}
 
-	public static string ShopId { get { SignIn(); return shopId; } }
+	public static string ShopId { get { SignIn(); return shops["zhangsan"]; } }
 
 	public static string ShopIdOf(Browser browser)
 	{

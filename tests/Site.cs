@@ -54,6 +54,7 @@ public class Browser
 	public string Html = "";
 	public Uri Url = new Uri(SiteFixture.Root);
 	public byte[] Body;
+	public string ContentType;
 
 	public string Get(string path)
 	{
@@ -103,12 +104,21 @@ public class Browser
 		return Read(http.PostAsync(new Uri(Url, action), content).Result);
 	}
 
+	/// <summary>The name of the button with this text in the grid row whose first cell is firstCell.</summary>
+	public string RowButton(string firstCell, string text)
+	{
+		Match row = Regex.Match(Html, "<td>" + firstCell + "</td>(?:(?!</tr>).)*?name=\"([^\"]+)\" value=\"" + text + "\"", RegexOptions.Singleline);
+		Assert.True(row.Success, "no " + text + " for " + firstCell + " in\n" + Html);
+		return row.Groups[1].Value;
+	}
+
 	static string Quote(string s) => "\"" + s + "\"";
 
 	string Read(HttpResponseMessage response)
 	{
 		Url = response.RequestMessage.RequestUri;
 		Body = response.Content.ReadAsByteArrayAsync().Result;
+		ContentType = response.Content.Headers.ContentType?.MediaType;
 		Html = Encoding.UTF8.GetString(Body);
 		Assert.True(response.IsSuccessStatusCode, Url + " " + (int)response.StatusCode + "\n" + Html);
 		return Html;
