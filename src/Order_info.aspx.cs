@@ -10,7 +10,7 @@ namespace B2Bsite
 	public class Order_info : System.Web.UI.Page
 	{
 		protected System.Web.UI.WebControls.Image productImg;
-		protected System.Web.UI.WebControls.TextBox productprice;
+		protected System.Web.UI.WebControls.TextBox unitprice;
 		public string ProductID;
 		public string  ProductName;
 		public string  ProductPicture;
@@ -27,13 +27,13 @@ namespace B2Bsite
 		public string Payment;
 		public string VMoney1;
 		public string VMoney2;
-		protected System.Web.UI.WebControls.TextBox quantity;
+		protected System.Web.UI.WebControls.TextBox buyquantity;
 		public string Qnum;
 		protected System.Web.UI.WebControls.TextBox context;
 		protected System.Web.UI.WebControls.TextBox salesid;
 		protected System.Web.UI.WebControls.TextBox honour;
 		protected System.Web.UI.WebControls.TextBox salesway;
-		protected System.Web.UI.WebControls.TextBox productid;
+		protected System.Web.UI.WebControls.TextBox store;
 		protected System.Web.UI.WebControls.TextBox buyername;
 		public SqlCommand command;
 		protected System.Web.UI.WebControls.TextBox mobileTele;
@@ -87,8 +87,8 @@ namespace B2Bsite
 
 				}
 
-				productid.Text=ProductName;
-				productprice.Text=ProductPrice;
+				store.Text=ProductName;
+				unitprice.Text=ProductPrice;
 
 				context.Text=ProductQuantity;
 				
@@ -143,8 +143,8 @@ namespace B2Bsite
 				ProductFax=dr["ProductFax"].ToString();
 			}
 
-			if (Convert.ToInt32(quantity.Text)>0&&Convert.ToInt32(quantity.Text)<=Convert.ToInt32(ProductQuantity))
-				Quantity=quantity.Text;			
+			if (Convert.ToInt32(buyquantity.Text)>0&&Convert.ToInt32(buyquantity.Text)<=Convert.ToInt32(ProductQuantity))
+				Quantity=buyquantity.Text;			
 			else
 			{
 				Response.Write("<script language='JavaScript'>");
@@ -252,7 +252,7 @@ namespace B2Bsite
 			string sql6="INSERT INTO Orders(Store,SalesId,BuyerId,ProductId,Quantity,PostType,PostPrice,ConsigneeName,MobilePhone,Telephone,ConsigneeAdress,ConsigneePost,ProductPrice,ProductTotal,Payment) values(@Store,@SalesId,@BuyerId,@ProductId,@Quantity,@PostType,@PostPrice,@ConsigneeName,@MobilePhone,@Telephone,@ConsigneeAdress,@ConsigneePost,@ProductPrice,@ProductTotal,@Payment)";
 		
 			command=new SqlCommand (sql6,conn3);
-			command.Parameters.Add(new SqlParameter("@Store",productid.Text));
+			command.Parameters.Add(new SqlParameter("@Store",store.Text));
 			command.Parameters.Add(new SqlParameter("@SalesId",salesid.Text));
 			command.Parameters.Add(new SqlParameter("@BuyerId",Session["username"].ToString()));
 			command.Parameters.Add(new SqlParameter("@ProductId",ProductID));

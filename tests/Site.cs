@@ -9,7 +9,19 @@ using Xunit;
 public sealed class SiteFixture : IDisposable
 {
 	public const string Root = "http://127.0.0.1:8080/";
+	static string database;
 	readonly Process process;
+
+	/// <summary>One value read straight from the site's database, for what no page shows.</summary>
+	public static object Scalar(string sql, params (string name, object value)[] parameters)
+	{
+		using Microsoft.Data.Sqlite.SqliteConnection db = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + database);
+		db.Open();
+		using Microsoft.Data.Sqlite.SqliteCommand command = db.CreateCommand();
+		command.CommandText = sql;
+		foreach ((string name, object value) in parameters) command.Parameters.AddWithValue(name, value);
+		return command.ExecuteScalar();
+	}
 
 	public SiteFixture()
 	{
@@ -19,7 +31,7 @@ public sealed class SiteFixture : IDisposable
 		Directory.CreateDirectory(run);
 		ProcessStartInfo start = new ProcessStartInfo("bash", Path.Combine(top, "start.sh")) { RedirectStandardOutput = true, RedirectStandardError = true };
 		start.Environment["B2B_RUN"] = run;
-		start.Environment["B2B_DB"] = Path.Combine(run, "B2Bsite.db");
+		start.Environment["B2B_DB"] = database = Path.Combine(run, "B2Bsite.db");
 		process = Process.Start(start);
 		process.OutputDataReceived += (s, e) => { };
 		process.ErrorDataReceived += (s, e) => { };
