@@ -18,7 +18,7 @@ namespace B2Bsite.myinfo
   private ICollection CreateSource() 
   { 
    //用于创建查询时返回的数据集合，例如返回DataView 
-   string nn=Session["user"].ToString(); 
+   string nn=Session["username"].ToString(); 
    
    string strSQL_2="select * from tells where sender=@sender"; 
    DataSet ds=new DataSet(); 
