@@ -32,10 +32,10 @@ namespace B2Bsite
         protected TextBox txtPage;
         protected Button btnPage;
         /// <summary>
-        /// Static, so the count from the last Page_Load is still there when btnPage_Click runs on a
-        /// postback. It holds whatever the most recent load of this class set.
+        /// Kept in view state, so the page count Page_Load stores on a GET can still be read by
+        /// btnPage_Click on a later postback of the same page.
         /// </summary>
-        public static int TotalPage;
+        public int TotalPage { get { return Convert.ToInt32(ViewState["TotalPage"]); } set { ViewState["TotalPage"] = value; } }
         public int CurPage;
         public int Tnum;
         public int EachPage;
@@ -52,10 +52,10 @@ namespace B2Bsite
             int val = 0;
             if (!Request.Form["txtPage"].Equals(""))
             {
-                val = Convert.ToInt32(Request.Form["txtPage"]);
+                int.TryParse(Request.Form["txtPage"], out val);
             }
-            // An empty box leaves val at 0, which lands here along with anything outside
-            // 1..TotalPage. With TotalPage 4, typing 9 goes to page 1.
+            // An empty box, or one that holds no number, leaves val at 0, which lands here along
+            // with anything outside 1..TotalPage. With TotalPage 4, typing 9 goes to page 1.
             if ((val <= 0) || (val > TotalPage))
             {
                 Response.Redirect(Request.CurrentExecutionFilePath + "?Page=" + Convert.ToString(1));
@@ -112,6 +112,8 @@ namespace B2Bsite
                     this.DataGrid1.DataSource = sdr;
                     this.DataGrid1.DataBind();
                 }
+                sdr.Close();
+                selectConnection.Close();
             }
         }
 
@@ -137,6 +139,8 @@ namespace B2Bsite
             SqlDataReader ModyDataReader = updateCommand1.ExecuteReader();
             this.DataGrid1.DataSource = ModyDataReader;
             this.DataGrid1.DataBind();
+            ModyDataReader.Close();
+            updateConnection1.Close();
         }
 
         /// <summary>
@@ -161,6 +165,8 @@ namespace B2Bsite
             SqlDataReader ModyDataReader = updateCommand1.ExecuteReader();
             this.DataGrid1.DataSource = ModyDataReader;
             this.DataGrid1.DataBind();
+            ModyDataReader.Close();
+            updateConnection1.Close();
         }
 
         /// <summary>
@@ -181,8 +187,21 @@ namespace B2Bsite
             updateCommand1.Parameters.Add(new SqlParameter("@state", this.n));
             updateCommand1.Parameters.Add(new SqlParameter("@user", this.productstore));
             SqlDataReader ModyDataReader = updateCommand1.ExecuteReader();
-            this.DataGrid1.DataSource = ModyDataReader;
+            // The clicked row's index counts within the page or search results shown, so the
+            // product is looked up again in the whole list bound here.
+            DataTable rows = new DataTable();
+            rows.Load(ModyDataReader);
+            foreach (DataRow row in rows.Rows)
+            {
+                if (row["ProductId"].ToString() == productid)
+                {
+                    this.DataGrid1.EditItemIndex = rows.Rows.IndexOf(row);
+                }
+            }
+            this.DataGrid1.DataSource = rows;
             this.DataGrid1.DataBind();
+            ModyDataReader.Close();
+            updateConnection1.Close();
         }
 
         private void InitializeComponent()
@@ -217,8 +236,12 @@ namespace B2Bsite
             SqlDataReader sdr = cmd.ExecuteReader();
             if (sdr.Read())
             {
+                sdr.Close();
+                conn.Close();
                 base.Response.Redirect("product_modify.aspx?id=" + productid + "&msg=" + base.Server.UrlEncode("DP_Check2.aspx"));
             }
+            sdr.Close();
+            conn.Close();
         }
 
         /// <summary>

@@ -131,12 +131,14 @@ namespace B2Bsite
 			System.Drawing.Image img=null;
 			try
 			{
-				img=System.Drawing.Image.FromFile(uploadfile);
+				img=System.Drawing.Image.FromStream(uploadFile.PostedFile.InputStream);
+				img.Dispose();
 			}
 			catch
 			{
 				
 			}
+			uploadFile.PostedFile.InputStream.Position=0;
 
 
 
@@ -154,7 +156,7 @@ namespace B2Bsite
 				
 
 
-				if (this.uploadFile.PostedFile.FileName!=""&&System.IO.Path.GetExtension(this.uploadFile.PostedFile.FileName)!=".gif"&&System.IO.Path.GetExtension(this.uploadFile.PostedFile.FileName)!=".jpg")
+				if (this.uploadFile.PostedFile.FileName!=""&&System.IO.Path.GetExtension(this.uploadFile.PostedFile.FileName).ToLower()!=".gif"&&System.IO.Path.GetExtension(this.uploadFile.PostedFile.FileName).ToLower()!=".jpg")
 
 				{
 

@@ -125,12 +125,14 @@ namespace B2Bsite
 			System.Drawing.Image img=null;
 			try
 			{
-				img=System.Drawing.Image.FromFile(uploadfile);
+				img=System.Drawing.Image.FromStream(uploadFile.PostedFile.InputStream);
+				img.Dispose();
 			}
 			catch
 			{
 				
 			}
+			uploadFile.PostedFile.InputStream.Position=0;
 
 
 
@@ -156,7 +158,7 @@ namespace B2Bsite
 			else
 
 
-				if (this.uploadFile.PostedFile.FileName!=""&&System.IO.Path.GetExtension(this.uploadFile.PostedFile.FileName)!=".gif"&&System.IO.Path.GetExtension(this.uploadFile.PostedFile.FileName)!=".jpg")
+				if (this.uploadFile.PostedFile.FileName!=""&&System.IO.Path.GetExtension(this.uploadFile.PostedFile.FileName).ToLower()!=".gif"&&System.IO.Path.GetExtension(this.uploadFile.PostedFile.FileName).ToLower()!=".jpg")
 
 				{
 
@@ -172,6 +174,12 @@ namespace B2Bsite
 
 
 
+			if(Session["username"]==null)
+			{
+				dr.Close();
+				conn.Close();
+				Response.Redirect("User_login.aspx");
+			}
 			string name=Session["username"].ToString();
 			
 
@@ -232,7 +240,8 @@ namespace B2Bsite
 				Response.Write("alert('恭喜！！！注册成功！！！')");
 				Response.Write("</script>");
 			}
-			
+			dr.Close();
+			conn.Close();
 
 		}
 	}

@@ -34,7 +34,7 @@ namespace B2Bsite
 				System.Data.SqlClient.SqlDataReader mydr2 = mycommand2.ExecuteReader();
 				Repeater2.DataSource=mydr2;
 				Repeater2.DataBind();
-				mydr.Close();
+				mydr2.Close();
 				conn.Close();
 			}
 		}

@@ -33,7 +33,7 @@ namespace B2Bsite
 		protected System.Web.UI.WebControls.HyperLink lnkLast;
 		protected System.Web.UI.WebControls.TextBox txtPage;
 		protected System.Web.UI.WebControls.Button btnPage;
-		public static int TotalPage;
+		public int TotalPage { get { return Convert.ToInt32(ViewState["TotalPage"]); } set { ViewState["TotalPage"]=value; } }
 		public int CurPage;
 		public int Tnum;
 		public int EachPage;
@@ -189,7 +189,7 @@ namespace B2Bsite
 		{
 			int index=0;
 			if(!Request.Form["txtPage"].Equals(""))
-				index=Convert.ToInt32(Request.Form["txtPage"]); 
+				int.TryParse(Request.Form["txtPage"],out index); 
 			
 			if(index<=0 || index>TotalPage)
 				Response.Redirect(Request.CurrentExecutionFilePath+

@@ -105,6 +105,33 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void ShopPageJumpsToTheTypedPage()
+	{
+		Browser seller = Seller.SignIn("zhaoliu");
+		for (int i = 0; i < 13; i++) Catalogue.OnSale(seller, "百货" + i, "12");
+		Browser visitor = new Browser();
+		visitor.Get("shop_display.aspx?id=" + Seller.ShopIdOf(seller));
+		Assert.Contains("第 1 / 2 页", visitor.Html);
+		new Browser().Get("shop_display.aspx?id=" + Seller.ShopId);
+		visitor.Post("btnPage", ("txtPage", "2"));
+		Assert.Contains("第 2 / 2 页", visitor.Html);
+		visitor.Post("btnPage", ("txtPage", "二"));
+		Assert.Contains("第 1 / 2 页", visitor.Html);
+	}
+
+	[Fact]
+	public void OpeningAShopAfterSigningOutAsksToSignIn()
+	{
+		Browser browser = Browser.SignedIn("wangwu");
+		string form = browser.Get("DP_kaidian.aspx");
+		Uri page = browser.Url;
+		browser.Get("User_Exit.aspx");
+		(browser.Html, browser.Url) = (form, page);
+		browser.Post("Submit2", ("TextBox1", "王五小店"), ("TextBox3", "杂货"), ("DJieshao", "小店"));
+		Assert.EndsWith("/User_login.aspx", browser.Url.AbsolutePath);
+	}
+
+	[Fact]
 	public void CentreMenuDiffersWithAndWithoutShop()
 	{
 		string without = Browser.SignedIn("wangwu").Get("shop_manage.aspx");
