@@ -7,7 +7,7 @@ public class MailTests
 	static string Send(Browser sender, string to, string topic)
 	{
 		sender.Get("/myinfo/sendto.aspx");
-		sender.Post("Button1", ("incept", to), ("topic", topic), ("content", topic + "的内容"));
+		sender.Post("Button1", ("incept", to), ("topic", topic), ("content", topic + "的内容<1"));
 		Assert.Contains("alert('发送成功!!')", sender.Html);
 		return Regex.Match(Browser.SignedIn(to).Get("/myinfo/shoujian.aspx?Page=99"), "islook.aspx\\?id=(\\d+)'>" + topic + "<").Groups[1].Value;
 	}
@@ -40,9 +40,13 @@ public class MailTests
 	public void OpeningMovesTheMessageToReadAndDeleteRemovesIt()
 	{
 		string id = Send(Browser.SignedIn("wangwu"), "lisi", "问候");
+		Browser other = Browser.SignedIn("zhangsan");
+		Assert.DoesNotContain("问候", other.Get("/myinfo/islook.aspx?id=" + id));
+		other.Get("/myinfo/del.aspx?id=" + id);
 		Browser receiver = Browser.SignedIn("lisi");
-		string html = receiver.Get("myinfo/islook.aspx?id=" + id);
-		Assert.Contains("主 题:问候<br/>来 自:wangwu<br/>内 容:问候的内容", html);
+		Assert.Contains(">问候<", receiver.Get("/myinfo/shoujian.aspx?Page=99"));
+		string html = receiver.Get("/myinfo/islook.aspx?id=" + id);
+		Assert.Contains("主 题:问候<br/>来 自:wangwu<br/>内 容:问候的内容&lt;1", html);
 		Assert.DoesNotContain(">问候<", receiver.Get("shoujian.aspx"));
 		Assert.Contains("islook.aspx?id=" + id + "'>问候<", receiver.Get("yidu.aspx"));
 		receiver.Get("del.aspx?id=" + id);

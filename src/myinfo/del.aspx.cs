@@ -11,15 +11,16 @@ namespace B2Bsite.myinfo
   private void Page_Load(object sender, System.EventArgs e) 
   { 
    sid=Request.QueryString["id"].ToString(); 
-   string strSQL_1="delete from tells where id=@id"; 
+   string strSQL_1="delete from tells where id=@id and incepter=@incepter"; 
 
    SqlCommand mycom=new SqlCommand(strSQL_1, conn); 
    mycom.Parameters.AddWithValue("@id",sid); 
+   mycom.Parameters.AddWithValue("@incepter",Convert.ToString(Session["username"])); 
    conn.Open(); 
    mycom.ExecuteNonQuery(); 
 
-   Response.Redirect("yidu.aspx"); 
    conn.Close(); 
+   Response.Redirect("yidu.aspx"); 
   } 
 
   #region Web 窗体设计器生成的代码 

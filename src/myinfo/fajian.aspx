@@ -9,7 +9,7 @@
 			<TR><TD>主题</TD><TD>收信人</TD><TD>已读</TD></TR>
 			<asp:Repeater id="Repeater1" runat="server">
 				<ItemTemplate>
-					<TR><TD><%# DataBinder.Eval(Container.DataItem,"topic") %></TD><TD><%# DataBinder.Eval(Container.DataItem,"incepter") %></TD><TD><%# DataBinder.Eval(Container.DataItem,"islook") %></TD></TR>
+					<TR><TD><%# Server.HtmlEncode(DataBinder.Eval(Container.DataItem,"topic").ToString()) %></TD><TD><%# Server.HtmlEncode(DataBinder.Eval(Container.DataItem,"incepter").ToString()) %></TD><TD><%# DataBinder.Eval(Container.DataItem,"islook") %></TD></TR>
 				</ItemTemplate>
 			</asp:Repeater>
 		</TABLE>

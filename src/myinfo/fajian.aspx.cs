@@ -12,6 +12,8 @@ namespace B2Bsite.myinfo
 
   private void Page_Load(object sender, System.EventArgs e) 
   {
+   if(Session["username"]==null) 
+    Response.Redirect("../User_login.aspx?msg="+Server.UrlEncode("myinfo/fajian.aspx")); 
    ListBind(); 
   } 
 

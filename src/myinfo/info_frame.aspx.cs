@@ -11,6 +11,8 @@ namespace B2Bsite.myinfo
 
   private void Page_Load(object sender, System.EventArgs e) 
   { 
+   if(Session["username"]==null) 
+    Response.Redirect("../User_login.aspx?msg="+Server.UrlEncode("myinfo/info_frame.aspx")); 
 
   } 
   public void lx() 
@@ -22,7 +24,7 @@ namespace B2Bsite.myinfo
    conn.Open(); 
    SqlDataReader reader=mycom.ExecuteReader(); 
    while(reader.Read())           
-    Response.Write("<tr><TD><FONT color='#cccccc'>★</FONT></TD><TD>"+reader["sender"].ToString()+"</TD></tr>"); 
+    Response.Write("<tr><TD><FONT color='#cccccc'>★</FONT></TD><TD>"+Server.HtmlEncode(reader["sender"].ToString())+"</TD></tr>"); 
    reader.Close(); 
    conn.Close(); 
   } 

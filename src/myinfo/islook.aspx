@@ -5,6 +5,6 @@
 		<meta http-equiv="Content-Type" content="text/html; charset=utf-8">
 	</HEAD>
 	<body>
-		<P><a href="yidu.aspx">返回已读信件</a> <a href="del.aspx?id=<%=sid%>">删除</a></P>
+		<P><a href="yidu.aspx">返回已读信件</a> <a href="del.aspx?id=<%=Server.HtmlEncode(sid)%>">删除</a></P>
 	</body>
 </HTML>

@@ -13,23 +13,25 @@ namespace B2Bsite.myinfo
   { 
    amend();                   //调用amend方法把此信件标为已读 
 
-   string strSQL_2="select * from tells where id=@id"; 
+   string strSQL_2="select * from tells where id=@id and incepter=@incepter"; 
 
    SqlCommand mycom=new SqlCommand(strSQL_2,conn); 
    mycom.Parameters.AddWithValue("@id",sid); 
+   mycom.Parameters.AddWithValue("@incepter",Convert.ToString(Session["username"])); 
    conn.Open(); 
    SqlDataReader reader=mycom.ExecuteReader(); 
    while(reader.Read()) 
-    Response.Write("主 题:"+reader["topic"].ToString()+"<br/>来 自:"+reader["sender"].ToString()+"<br/>内 容:"+reader["content"].ToString()+""); 
+    Response.Write("主 题:"+Server.HtmlEncode(reader["topic"].ToString())+"<br/>来 自:"+Server.HtmlEncode(reader["sender"].ToString())+"<br/>内 容:"+Server.HtmlEncode(reader["content"].ToString())+""); 
    conn.Close(); 
   } 
 
   public void amend() 
   { 
    sid=Request.QueryString["id"].ToString(); 
-   string str="update tells set islook='是'where id=@id"; 
+   string str="update tells set islook='是'where id=@id and incepter=@incepter"; 
    SqlCommand mycom=new SqlCommand(str,conn); 
    mycom.Parameters.AddWithValue("@id",sid); 
+   mycom.Parameters.AddWithValue("@incepter",Convert.ToString(Session["username"])); 
    conn.Open(); 
    mycom.ExecuteNonQuery(); 
    conn.Close(); 

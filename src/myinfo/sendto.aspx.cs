@@ -15,6 +15,8 @@ namespace B2Bsite.myinfo
 
   private void Page_Load(object sender, System.EventArgs e) 
   { 
+   if(Session["username"]==null) 
+    Response.Redirect("../User_login.aspx?msg="+Server.UrlEncode("myinfo/sendto.aspx")); 
   } 
 
   #region Web 窗体设计器生成的代码 

@@ -10,7 +10,7 @@
 				<asp:Repeater id="Repeater1" runat="server">
 					<HeaderTemplate><TR><TD>主题</TD><TD>发信人</TD><TD></TD></TR></HeaderTemplate>
 					<ItemTemplate>
-						<TR><TD><a href='islook.aspx?id=<%# DataBinder.Eval(Container.DataItem,"id") %>'><%# DataBinder.Eval(Container.DataItem,"topic") %></a></TD><TD><%# DataBinder.Eval(Container.DataItem,"sender") %></TD><TD><a href='del.aspx?id=<%# DataBinder.Eval(Container.DataItem,"id") %>'>删除</a></TD></TR>
+						<TR><TD><a href='islook.aspx?id=<%# DataBinder.Eval(Container.DataItem,"id") %>'><%# Server.HtmlEncode(DataBinder.Eval(Container.DataItem,"topic").ToString()) %></a></TD><TD><%# Server.HtmlEncode(DataBinder.Eval(Container.DataItem,"sender").ToString()) %></TD><TD><a href='del.aspx?id=<%# DataBinder.Eval(Container.DataItem,"id") %>'>删除</a></TD></TR>
 					</ItemTemplate>
 				</asp:Repeater>
 			</TABLE>

@@ -18,7 +18,7 @@ namespace B2Bsite.myinfo
   protected System.Web.UI.WebControls.HyperLink lnkLast;  //尾页超链接 
   protected System.Web.UI.WebControls.TextBox txtPage;  //页面转到文本框 
   protected System.Web.UI.WebControls.Button btnPage;  //页面转到按钮 
-  public static int TotalPage;      //总页面数 
+  public int TotalPage;      //总页面数 
   public int CurPage;       //当前页数 
   public int Tnum;        //总记录数 
   public int EachPage;       //每页记录数
@@ -27,6 +27,8 @@ namespace B2Bsite.myinfo
 
   private void Page_Load(object sender, System.EventArgs e) 
   { 
+   if(Session["username"]==null) 
+    Response.Redirect("../User_login.aspx?msg="+Server.UrlEncode("myinfo/shoujian.aspx")); 
    ListBind();         //过程ListBind();是本程序的核心功能实现 
   } 
   private ICollection CreateSource()  
@@ -113,7 +115,7 @@ namespace B2Bsite.myinfo
   { 
    int Index=0; 
    if(!(Request.Form["txtPage"].Equals(""))) 
-    Index=Convert.ToInt32(Request.Form["txtPage"]); 
+    int.TryParse(Request.Form["txtPage"],out Index); 
    if(Index>0 && TotalPage>=Index) 
     Response.Redirect(Request.CurrentExecutionFilePath + "?Page=" + Convert.ToString(Index));  
    else 
