@@ -58,7 +58,7 @@ namespace B2Bsite
 		{
 			string _strSql="SELECT * FROM PType where parentId=@parentId";
 			SqlCommand myCommand=new SqlCommand(_strSql,conn);
-			myCommand.Parameters.Add("@parentId",SqlDbType.Int).Value=strID;
+			myCommand.Parameters.Add("@parentId",SqlDbType.Int).Value=strID==""?(object)DBNull.Value:strID;
 			try
 			{
 				conn.Open();

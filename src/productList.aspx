@@ -23,9 +23,9 @@
 					<ItemTemplate>
 						<TR>
 							<TD><a href='productbrowse.aspx?id=<%# DataBinder.Eval(Container.DataItem,"ProductId") %>'><img src='showProductPicture.aspx?id=<%# DataBinder.Eval(Container.DataItem,"ProductId") %>' width="80" height="80" border="0"></a></TD>
-							<TD><a href='productbrowse.aspx?id=<%# DataBinder.Eval(Container.DataItem,"ProductId") %>'><%# DataBinder.Eval(Container.DataItem,"ProductName") %></a></TD>
+							<TD><a href='productbrowse.aspx?id=<%# DataBinder.Eval(Container.DataItem,"ProductId") %>'><%# Server.HtmlEncode(DataBinder.Eval(Container.DataItem,"ProductName").ToString()) %></a></TD>
 							<TD>价格：<%# DataBinder.Eval(Container.DataItem,"ProductPrice") %> 元</TD>
-							<TD>所在地：<%# DataBinder.Eval(Container.DataItem,"ProductAddress") %></TD>
+							<TD>所在地：<%# Server.HtmlEncode(DataBinder.Eval(Container.DataItem,"ProductAddress").ToString()) %></TD>
 						</TR>
 					</ItemTemplate>
 				</asp:Repeater>

@@ -26,7 +26,7 @@ namespace B2Bsite
 		protected System.Web.UI.WebControls.HyperLink lnkLast;
 		protected System.Web.UI.WebControls.TextBox txtPage;
 		protected System.Web.UI.WebControls.Button btnPage;
-		public static int TotalPage;
+		public int TotalPage;
 		public int CurPage;
 		public int Tnum;
 		public int EachPage;
@@ -55,11 +55,17 @@ namespace B2Bsite
 				// ExecuteReader throw.
 				mycommand.Parameters.Add("@parentId",SqlDbType.Int).Value=id;
 				conn.Open();
+				try
+				{
 				SqlDataReader mydr = mycommand.ExecuteReader();
 				Repeater1.DataSource=mydr;
 				Repeater1.DataBind();
 				mydr.Close();
+				}
+				finally
+				{
 				conn.Close();
+				}
 				//显示导航信息
 				InitDaohang(strDaohang,id);
 				daohang.Text=strDaohang;
@@ -256,7 +262,7 @@ namespace B2Bsite
 		{
 			int index=0;
 			if(!Request.Form["txtPage"].Equals(""))
-				index=Convert.ToInt32(Request.Form["txtPage"]); 
+				int.TryParse(Request.Form["txtPage"],out index); 
 			
 			if(index<=0 || index>TotalPage)
 				Response.Redirect(Request.CurrentExecutionFilePath+

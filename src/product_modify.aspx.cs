@@ -139,6 +139,8 @@ namespace B2Bsite
 							payment = int.Parse(Payment);
 						
 						}
+						dr.Close();
+						myConn.Close();
 						this.myimg.Src = "showProductPicture.aspx?id="+strID;
 						Label1.Text = Store+" 的店铺";
 						Label2.Text = Name;
@@ -210,11 +212,13 @@ namespace B2Bsite
 				System.Drawing.Image image=null;
 				try
 				{
-					image=System.Drawing.Image.FromFile(filePath);
+					image=System.Drawing.Image.FromStream(uploadFile.PostedFile.InputStream);
+					image.Dispose();
 				}
 				catch
 				{
 				}
+				uploadFile.PostedFile.InputStream.Position=0;
 
 				if(this.RadioButton12.Checked==true)
 					n = 0;
@@ -238,7 +242,7 @@ namespace B2Bsite
 				else
 					o = 0;
 				
-				if(uploadFile.PostedFile.FileName != "" && System.IO.Path.GetExtension(uploadFile.PostedFile.FileName) != ".gif" && System.IO.Path.GetExtension(uploadFile.PostedFile.FileName) != ".jpg")
+				if(uploadFile.PostedFile.FileName != "" && System.IO.Path.GetExtension(uploadFile.PostedFile.FileName).ToLower() != ".gif" && System.IO.Path.GetExtension(uploadFile.PostedFile.FileName).ToLower() != ".jpg")
 					Response.Write("<Script>alert('上传的图片格式必须为gif或jpg!!')</Script>");
 				else
 				{
@@ -247,7 +251,7 @@ namespace B2Bsite
 
 					string myVar1 = Request.QueryString["id"].ToString(); 
 
-					string mySql = "UPDATE Products set ProductPrice=@ProductPrice,ProductQuantity=@ProductQuantity,ProductPost=@ProductPost,ProductFax=@ProductFax,ProductDetail=@ProductDetail,ProductState=@ProductState,ProductRepair=@ProductRepair,ProductInvoice=@ProductInvoice,ProductPayment=@ProductPayment where ProductId=@ProductId"; 
+					string mySql = "UPDATE Products set ProductPrice=@ProductPrice,ProductQuantity=@ProductQuantity,ProductPost=@ProductPost,ProductFax=@ProductFax,ProductDetail=@ProductDetail,ProductState=@ProductState,ProductRepair=@ProductRepair,ProductInvoice=@ProductInvoice,ProductPayment=@ProductPayment where ProductId=@ProductId and UserName=@UserName"; 
 
 				
 					SqlCommand MyCommand = new SqlCommand(mySql,myConn);		
@@ -261,11 +265,18 @@ namespace B2Bsite
 					MyCommand.Parameters.AddWithValue("@ProductInvoice", l);
 					MyCommand.Parameters.AddWithValue("@ProductPayment", n);
 					MyCommand.Parameters.AddWithValue("@ProductId", myVar1);
+					MyCommand.Parameters.AddWithValue("@UserName", Convert.ToString(Session["username"]));
 
 					myConn.Open();
 
+					try
+					{
 					MyCommand.ExecuteReader();
+					}
+					finally
+					{
 					myConn.Close();
+					}
 
 				
 					if(uploadFile.PostedFile.FileName!="")
@@ -286,7 +297,7 @@ namespace B2Bsite
 						//把流中图像数据加载到缓冲区  
 						stream.Read(imgBytes,0,imgLength);  
 
-						string imgSql="update [Products] set [ProductPicture]=@imgdata where ProductId=@ProductId";  
+						string imgSql="update [Products] set [ProductPicture]=@imgdata where ProductId=@ProductId and UserName=@UserName";  
 						SqlCommand imgCommand=new SqlCommand(imgSql,myConnection);  
 
 						SqlParameter imgParameter=new SqlParameter("@imgdata", SqlDbType.Image);  
@@ -294,10 +305,17 @@ namespace B2Bsite
 
 						imgCommand.Parameters.Add(imgParameter);  
 						imgCommand.Parameters.AddWithValue("@ProductId", Request.QueryString["id"].ToString());
+						imgCommand.Parameters.AddWithValue("@UserName", Convert.ToString(Session["username"]));
 
 						myConnection.Open();
+						try
+						{
 						imgCommand.ExecuteReader();
+						}
+						finally
+						{
 						myConnection.Close();
+						}
 
 					}//end if
 					

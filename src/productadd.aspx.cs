@@ -82,7 +82,7 @@ namespace B2Bsite
 
 			name = Request.QueryString["categoryname"].ToString();
 
-			this.Label1.Text = Server.UrlDecode(name);
+			this.Label1.Text = Server.HtmlEncode(Server.HtmlDecode(Server.UrlDecode(name)));
 
 			strID = Request.QueryString["categoryid"].ToString();
 
@@ -91,24 +91,27 @@ namespace B2Bsite
 			n=System.DateTime.Now.Year;
 			j = System.DateTime.Now.Month;
 
-			for(int i=1;i<=30;i++)
+			if(!IsPostBack)
+			{
+			for(int i=1;i<=30&&i<=DateTime.DaysInMonth(n,j);i++)
 			{
 				DropDownList1.Items.Add(new ListItem(n.ToString()+"-"+j.ToString()+"-"+i.ToString() ,i.ToString()));
 			}
 
-			for(int i=1;i<=24;i++)
+			for(int i=0;i<24;i++)
 			{
 				DropDownList2.Items.Add(new ListItem(i.ToString() ,i.ToString()));
 			}
 
-			for(int i=1;i<=60;i++)
+			for(int i=0;i<60;i++)
 			{
 				DropDownList3.Items.Add(new ListItem(i.ToString() ,i.ToString()));
 			}
 
-			for(int i=1;i<=60;i++)
+			for(int i=0;i<60;i++)
 			{
 				Dropdownlist4.Items.Add(new ListItem(i.ToString() ,i.ToString()));
+			}
 			}
 		}
 
@@ -156,16 +159,20 @@ namespace B2Bsite
 				System.Drawing.Image image=null;
 				try
 				{
-					image=System.Drawing.Image.FromFile(filePath);
+					image=System.Drawing.Image.FromStream(uploadFile.PostedFile.InputStream);
+					image.Dispose();
 				}
 				catch
 				{
 				}
+				uploadFile.PostedFile.InputStream.Position=0;
 
 				if(TextBox1.Text.Equals("") || TextBox2.Text.Equals("") || TextBox3.Text.Equals("") || TextBox4.Text.Equals("") || TextBox5.Text.Equals("") || Select2.Value.Equals("--请选择所在省份--"))
 					Response.Write("<Script>alert('内容不能为空!')</Script>");
-				else if(uploadFile.PostedFile.FileName != "" && System.IO.Path.GetExtension(uploadFile.PostedFile.FileName) != ".gif" && System.IO.Path.GetExtension(uploadFile.PostedFile.FileName) != ".jpg")
+				else if(uploadFile.PostedFile.FileName != "" && System.IO.Path.GetExtension(uploadFile.PostedFile.FileName).ToLower() != ".gif" && System.IO.Path.GetExtension(uploadFile.PostedFile.FileName).ToLower() != ".jpg")
 					Response.Write("<Script>alert('上传的图片格式必须为gif或jpg!!')</Script>");
+				else if(!int.TryParse(TextBox2.Text,out quantity) || !float.TryParse(TextBox5.Text,out price) || !float.TryParse(TextBox3.Text,out post) || !float.TryParse(TextBox4.Text,out fax))
+					Response.Write("<Script>alert('数量、价格和运费必须为数字!')</Script>");
 				else
 				{
 					productname = TextBox1.Text;
@@ -239,8 +246,14 @@ namespace B2Bsite
 
 					myConn.Open();
 
+					try
+					{
 					MyCommand.ExecuteNonQuery();
+					}
+					finally
+					{
 					myConn.Close();
+					}
 
 
 					//insert into Products ProductPicture

@@ -27,7 +27,7 @@
 					</TD>
 				</TR>
 			</TABLE>
-			<P><B>商品描述</B><br><%=ProductDetail%></P>
+			<P><B>商品描述</B><br><%=Server.HtmlEncode(ProductDetail)%></P>
 			<uc1:page_footer id="Page_footer1" runat="server"></uc1:page_footer>
 		</form>
 	</body>

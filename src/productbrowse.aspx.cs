@@ -100,10 +100,10 @@ namespace B2Bsite
 						Label1.Text = ProductPrice;
 						Label2.Text = ProductQuantity;
 						Label3.Text = apper;
-						Label4.Text = ProductAddress;
+						Label4.Text = Server.HtmlEncode(ProductAddress);
 						Label5.Text = "平邮："+ProductPost+"元　　快递："+ProductFax+"元";
-                    		Label6.Text = ProductName;
-						this.Label8.Text = strUserName; 
+                    		Label6.Text = Server.HtmlEncode(ProductName);
+						this.Label8.Text = Server.HtmlEncode(strUserName); 
 
 					}
 

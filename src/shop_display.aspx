@@ -24,7 +24,7 @@
 					<TD vAlign="top">
 						<asp:DataList id="DataList1" runat="server" RepeatColumns="4" CellPadding="6">
 							<ItemTemplate>
-								<a href='productbrowse.aspx?id=<%# DataBinder.Eval(Container.DataItem,"ProductId") %>'><img src='showProductPicture.aspx?id=<%# DataBinder.Eval(Container.DataItem,"ProductId") %>' width="100" height="100" border="0"><br><%# DataBinder.Eval(Container.DataItem,"ProductName") %></a><br>
+								<a href='productbrowse.aspx?id=<%# DataBinder.Eval(Container.DataItem,"ProductId") %>'><img src='showProductPicture.aspx?id=<%# DataBinder.Eval(Container.DataItem,"ProductId") %>' width="100" height="100" border="0"><br><%# Server.HtmlEncode(DataBinder.Eval(Container.DataItem,"ProductName").ToString()) %></a><br>
 								价格：<%# DataBinder.Eval(Container.DataItem,"ProductPrice") %>
 							</ItemTemplate>
 						</asp:DataList>

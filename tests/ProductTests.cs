@@ -50,6 +50,15 @@ public class ProductTests
 		Assert.EndsWith("/product_add.aspx", browser.Url.AbsolutePath);
 		Assert.StartsWith("?categoryid=16&", browser.Url.Query);
 		Assert.Contains("<span id=\"Label1\">数码产品&gt;&gt;电脑&gt;&gt;笔记本", browser.Html);
+
+		// A category without subcategories leaves no lower list behind.
+		Browser admin = new Browser();
+		admin.Get("/admin/PType_alter.aspx?categoryid=1");
+		admin.Post("addT", ("addTName", "家电"));
+		string top = Regex.Match(admin.Get("/admin/PType_tree.aspx"), "categoryid=(\\d+)\" target=\"main\">家电<").Groups[1].Value;
+		browser.Get("/SelectPT.aspx");
+		browser.Post(null, ("__EVENTTARGET", "ListBox1"), ("ListBox1", top));
+		Assert.Contains("您选择的类别：家电&gt;&gt;<br>", browser.Html);
 	}
 
 	[Fact]
@@ -61,7 +70,11 @@ public class ProductTests
 		Assert.Contains("alert('内容不能为空!')", browser.Html);
 		browser.Post("Button1", ("TextBox1", "缺省份"), ("TextBox2", "1"), ("TextBox3", "5"), ("TextBox4", "12"), ("TextBox5", "9"), ("Select2", "--请选择所在省份--"));
 		Assert.Contains("alert('内容不能为空!')", browser.Html);
+		browser.Post("Button1", ("TextBox1", "数量不对"), ("TextBox2", "十"), ("TextBox3", "5"), ("TextBox4", "12"), ("TextBox5", "9"), ("Select2", "广东"));
+		Assert.Contains("alert('数量、价格和运费必须为数字!')", browser.Html);
 		Assert.Equal("", Catalogue.Find(browser, "DP_Check1.aspx", "缺省份"));
+		browser.Get("product_add.aspx?categoryid=14&categoryname=" + Uri.EscapeDataString("尺寸<6寸"));
+		Assert.Contains("<span id=\"Label1\">尺寸&lt;6寸</span>", browser.Html);
 
 		Browser noShop = Browser.SignedIn("wangwu");
 		noShop.Get("product_add.aspx?categoryid=14&categoryname=x");
@@ -78,6 +91,19 @@ public class ProductTests
 		Assert.Equal("", Catalogue.Find(browser, "DP_Check2.aspx", "带图手机"));
 		browser.Get("showProductPicture.aspx?id=" + id);
 		Assert.Equal(Seller.Jpeg, browser.Body);
+	}
+
+	[Fact]
+	public void TheLastStartTimeOfferedCanBeBrowsed()
+	{
+		Browser browser = Seller.SignIn();
+		browser.Get("product_add.aspx?categoryid=14&categoryname=x");
+		string Last(string list) => Regex.Match(browser.Html, "<select name=\"" + list + "\"(?:(?!</select>).)*value=\"(\\d+)\"", RegexOptions.Singleline).Groups[1].Value;
+		browser.Post("Button1", ("TextBox1", "末时手机"), ("TextBox2", "1"), ("TextBox3", "5"), ("TextBox4", "12"), ("TextBox5", "9"), ("Select2", "广东"),
+			("DropDownList1", Last("DropDownList1")), ("DropDownList2", Last("DropDownList2")), ("DropDownList3", Last("DropDownList3")), ("Dropdownlist4", Last("Dropdownlist4")));
+		string id = Catalogue.Find(browser, "DP_Check1.aspx", "末时手机");
+		browser.Post(browser.RowButton(id, "上架"));
+		Assert.Contains("末时手机", new Browser().Get("productbrowse.aspx?id=" + id));
 	}
 
 	[Fact]
@@ -108,21 +134,25 @@ public class ProductTests
 		Assert.Contains("alert('请输入关键字')", browser.Html);
 		browser.Post("Button1", ("TextBox1", "没有这种商品"));
 		Assert.Contains("alert('！！该记录不存在！！')", browser.Html);
+		browser.Post("btnPage", ("txtPage", "二"));
+		Assert.Contains("第 1 / ", browser.Html);
 	}
 
 	[Fact]
 	public void ProductsMoveBetweenTheListsAndAreDeleted()
 	{
 		Browser browser = Seller.SignIn();
+		Catalogue.OnSale(browser, "先上架", "14");
+		Catalogue.Add(browser, "先入库", "14");
 		string id = Catalogue.OnSale(browser, "上架手机", "14");
 		Assert.Equal(id, Catalogue.Find(browser, "DP_Check2.aspx", "上架手机"));
+		// Edit, clicked in the search results, opens that product's row in the whole list.
+		browser.Post(browser.RowButton(id, "编辑"));
+		browser.RowButton(id, "修改");
 		Assert.Equal("", Catalogue.Find(browser, "DP_Check1.aspx", "上架手机"));
 		Catalogue.Find(browser, "DP_Check2.aspx", "上架手机");
 		browser.Post(browser.RowButton(id, "下架"));
 		Assert.Equal(id, Catalogue.Find(browser, "DP_Check1.aspx", "上架手机"));
-
-		// Edit rebinds the whole list, so it is clicked on the list itself (zhangsan keeps fewer than ten there).
-		browser.Get("DP_Check1.aspx");
 		browser.Post(browser.RowButton(id, "编辑"));
 		browser.Post(browser.RowButton(id, "删除"));
 		Assert.Equal("", Catalogue.Find(browser, "DP_Check1.aspx", "上架手机"));
@@ -152,5 +182,10 @@ public class ProductTests
 		browser.Get("showProductPicture.aspx?id=" + id);
 		Assert.Equal(gif, browser.Body);
 		Assert.Equal("image/gif", browser.ContentType);
+
+		Browser other = Browser.SignedIn("lisi");
+		other.Get("product_modify.aspx?id=" + id);
+		other.Post("Button1", ("TextBox3", "1"));
+		Assert.Contains("value=\"88\"", browser.Get("product_modify.aspx?id=" + id));
 	}
 }
