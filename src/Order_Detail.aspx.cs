@@ -44,6 +44,8 @@ namespace B2Bsite
 			{
 				
 
+				if(Session["username"]==null)
+					Response.Redirect("User_login.aspx?msg="+Server.UrlEncode("Order_Detail.aspx"));
 				SqlConnection conn=new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["ConnStr"]);
 				string sql="SELECT top 1 * FROM Orders where BuyerId=@BuyerId order by OrderId desc";
 				SqlCommand command=new SqlCommand(sql,conn);
@@ -72,8 +74,10 @@ namespace B2Bsite
 					consigneeadress=dr["ConsigneeAdress"].ToString();
 						
 				}
+				dr.Close();
+				conn.Close();
 
-				lblStore.Text=store;
+				lblStore.Text=Server.HtmlEncode(store);
 				lblSalesId.Text=salesid;
 				lblConsigneeAdress.Text=consigneeadress;
 				lblOrderTime.Text=ordertime;

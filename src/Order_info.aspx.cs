@@ -51,6 +51,7 @@ namespace B2Bsite
 		public SqlConnection conn;
 		protected System.Web.UI.WebControls.Label Label1;
 		protected System.Web.UI.WebControls.Label Label2;
+		private static object buying=new object();
 
 
 		private void Page_Load(object sender, System.EventArgs e)
@@ -86,6 +87,8 @@ namespace B2Bsite
 					ProductFax=dr["ProductFax"].ToString();
 
 				}
+				dr.Close();
+				conn.Close();
 
 				store.Text=ProductName;
 				unitprice.Text=ProductPrice;
@@ -125,6 +128,9 @@ namespace B2Bsite
 
 		private void Button1_ServerClick(object sender, System.EventArgs e)
 		{
+			//订单逐个处理：库存和虚拟币都是先读后写
+			lock(buying)
+			{
 			//首先检验用户输入的商品订购量是否正确
 			ProductID=Request.QueryString["id"].ToString();		
 			SqlConnection conn=new SqlConnection (System.Configuration.ConfigurationSettings.AppSettings["ConnStr"]);
@@ -143,7 +149,8 @@ namespace B2Bsite
 				ProductFax=dr["ProductFax"].ToString();
 			}
 
-			if (Convert.ToInt32(buyquantity.Text)>0&&Convert.ToInt32(buyquantity.Text)<=Convert.ToInt32(ProductQuantity))
+			int buy;
+			if (int.TryParse(buyquantity.Text,out buy)&&buy>0&&buy<=Convert.ToInt32(ProductQuantity))
 				Quantity=buyquantity.Text;			
 			else
 			{
@@ -157,12 +164,13 @@ namespace B2Bsite
 			
 			//验证码
 			checkcode=vaidatecode.Text;
-			if(Session["CheckCode"].ToString()!=checkcode)
+			if(Session["CheckCode"]==null||Session["CheckCode"].ToString()!=checkcode)
 			{
 				Response.Write("<script language='JavaScript'>");
 				Response.Write("alert('输入的验证码有误！请重新输入！')");
 				Response.Write("</script>");
-			
+				dr.Close();
+				conn.Close();
 			}
 			else
 			{
@@ -200,6 +208,8 @@ namespace B2Bsite
 				Response.Write("<script language='JavaScript'>");
 				Response.Write("alert('您的虚拟币不足!!！')");
 				Response.Write("</script>");
+				dr1.Close();
+				conn1.Close();
 				return;
 			}
 
@@ -271,6 +281,7 @@ namespace B2Bsite
 			command.ExecuteNonQuery();
 			conn3.Close();
 			Response.Redirect("Order_Detail.aspx");
+			}
 			}
 		}
 

@@ -11,7 +11,7 @@
 				<TR><TD>订单号</TD><TD>商品名称</TD><TD>卖家</TD><TD>数量</TD><TD>实付金额</TD><TD>运送方式</TD><TD>下单时间</TD></TR>
 				<asp:Repeater id="Repeater1" runat="server">
 					<ItemTemplate>
-						<TR><TD><%# DataBinder.Eval(Container.DataItem,"OrderId") %></TD><TD><a href='productbrowse.aspx?id=<%# DataBinder.Eval(Container.DataItem,"ProductId") %>' target="_blank"><%# DataBinder.Eval(Container.DataItem,"Store") %></a></TD><TD><%# DataBinder.Eval(Container.DataItem,"SalesId") %></TD><TD><%# DataBinder.Eval(Container.DataItem,"Quantity") %></TD><TD><%# DataBinder.Eval(Container.DataItem,"Payment") %></TD><TD><%# DataBinder.Eval(Container.DataItem,"PostType") %></TD><TD><%# DataBinder.Eval(Container.DataItem,"OrderTime") %></TD></TR>
+						<TR><TD><%# DataBinder.Eval(Container.DataItem,"OrderId") %></TD><TD><a href='productbrowse.aspx?id=<%# DataBinder.Eval(Container.DataItem,"ProductId") %>' target="_blank"><%# Server.HtmlEncode(DataBinder.Eval(Container.DataItem,"Store").ToString()) %></a></TD><TD><%# DataBinder.Eval(Container.DataItem,"SalesId") %></TD><TD><%# DataBinder.Eval(Container.DataItem,"Quantity") %></TD><TD><%# DataBinder.Eval(Container.DataItem,"Payment") %></TD><TD><%# DataBinder.Eval(Container.DataItem,"PostType") %></TD><TD><%# DataBinder.Eval(Container.DataItem,"OrderTime") %></TD></TR>
 					</ItemTemplate>
 				</asp:Repeater>
 			</TABLE>

@@ -27,7 +27,7 @@ namespace B2Bsite
 
 		protected System.Web.UI.WebControls.Repeater Repeater1;
 		
-		public static int TotalPage;// 总页数
+		public int TotalPage { get { return Convert.ToInt32(ViewState["TotalPage"]); } set { ViewState["TotalPage"]=value; } }// 总页数
 		public int CurPage;         // 当前页
 		public int Tnum;            // 总记录数
 		public int EachPage;        // 页面记录数
@@ -36,6 +36,8 @@ namespace B2Bsite
 		{
 			if(!this.Page.IsPostBack)
 			{
+				if(Session["username"]==null)
+					Response.Redirect("User_login.aspx?msg="+Server.UrlEncode("product_buy.aspx"));
 				SqlConnection myConn = new SqlConnection(ConfigurationSettings.AppSettings["ConnStr"]);
 				string mySql = "SELECT * FROM Orders where BuyerId=@BuyerId";
 				SqlDataAdapter myadap = new SqlDataAdapter(mySql,myConn);
@@ -107,7 +109,7 @@ namespace B2Bsite
 		{
 			int page = 0;
 			if(!Request.Form["txtPage"].Equals(""))
-				page = Convert.ToInt32(Request.Form["txtPage"]);
+				int.TryParse(Request.Form["txtPage"],out page);
 
 			if(page <= 0 || page > TotalPage)
 				Response.Redirect(Request.CurrentExecutionFilePath + "?Page=" + Convert.ToString(1));

@@ -58,9 +58,9 @@ public class BuyingTests
 	public void ProductPageShowsTheProductAndItsShop()
 	{
 		Browser seller = Seller.SignIn();
-		string id = Catalogue.OnSale(seller, "展示手机", "15", "99");
+		string id = Catalogue.OnSale(seller, "展示手机<5寸", "15", "99");
 		string html = new Browser().Get("productbrowse.aspx?id=" + id);
-		Assert.Contains("<span id=\"Label6\">展示手机</span>", html);
+		Assert.Contains("<span id=\"Label6\">展示手机&lt;5寸</span>", html);
 		Assert.Contains("<span id=\"Label1\">99</span>", html);
 		Assert.Contains("平邮：5元　　快递：12元", html);
 		Assert.Contains("<span id=\"Label4\">广东省广州</span>", html);
@@ -107,7 +107,7 @@ public class BuyingTests
 		string product = Catalogue.OnSale(Seller.SignIn(), "拒绝手机", "15", "100", "3");
 		Browser buyer = Browser.SignedIn("wangwu");
 		string code = Captcha(buyer);
-		foreach (string quantity in new[] { "0", "4" })
+		foreach (string quantity in new[] { "0", "4", "" })
 		{
 			Order(buyer, product, quantity, code);
 			Assert.Contains("alert('不正确数值或库存量不足!!')", buyer.Html);
@@ -124,6 +124,7 @@ public class BuyingTests
 	[Fact]
 	public void MyOrdersAreTenAPage()
 	{
+		Assert.Contains("btnLogin", new Browser().Get("product_buy.aspx"));
 		string product = Catalogue.OnSale(Seller.SignIn(), "便宜手机", "15", "1", "20");
 		Browser buyer = Browser.SignedIn("zhaoliu");
 		string code = Captcha(buyer);
@@ -134,5 +135,18 @@ public class BuyingTests
 		buyer.Post("btnPage", ("txtPage", "2"));
 		Assert.Contains("每页有: 1 条记录", buyer.Html);
 		Assert.Contains(">便宜手机</a></TD><TD>zhangsan</TD><TD>1</TD><TD>6</TD><TD>平邮</TD>", buyer.Html);
+	}
+
+	[Fact]
+	public void OrdersPlacedAtTheSameTimeAllCount()
+	{
+		// lisi keeps fewer than ten orders in all, so that his first order stays on page 1 of his list.
+		string product = Catalogue.OnSale(Seller.SignIn("zhaoliu"), "抢购手机", "15", "1", "100");
+		double sellerBefore = Money("zhaoliu");
+		Browser[] buyers = { Browser.SignedIn("zhangsan"), Browser.SignedIn("lisi") };
+		string[] codes = buyers.Select(Captcha).ToArray();
+		Parallel.For(0, 2, i => { for (int k = 0; k < 8; k++) Order(buyers[i], product, "1", codes[i]); });
+		Assert.Equal(84L, SiteFixture.Scalar("select ProductQuantity from Products where ProductId=@id", ("@id", product)));
+		Assert.Equal(sellerBefore + 16 * 6, Money("zhaoliu"));
 	}
 }
