@@ -27,6 +27,8 @@ namespace B2Bsite.admin
      SqlCommand mycom=new SqlCommand(strSQL,conn); 
      mycom.Parameters.AddWithValue("@categoryId",Session["strID"].ToString()); 
      conn.Open(); 
+     try 
+     { 
      SqlDataReader reader=mycom.ExecuteReader(); 
      if(reader.Read()) 
      { 
@@ -34,7 +36,11 @@ namespace B2Bsite.admin
       Session["strPID"]=reader["parentId"].ToString(); 
      } 
      reader.Close(); 
+     } 
+     finally 
+     { 
      conn.Close(); 
+     } 
     } 
    } 
   } 
@@ -92,8 +98,14 @@ namespace B2Bsite.admin
     mycom.Parameters.AddWithValue("@categoryName",strClass); 
     mycom.Parameters.AddWithValue("@categoryId",Session["strID"].ToString()); 
     conn.Open(); 
+    try 
+    { 
     mycom.ExecuteReader(); 
+    } 
+    finally 
+    { 
     conn.Close(); 
+    } 
    } 
   } 
 
@@ -111,8 +123,14 @@ namespace B2Bsite.admin
     mycom.Parameters.AddWithValue("@parentId",Session["strPID"].ToString()); 
     mycom.Parameters.AddWithValue("@categoryName",straddTName); 
     conn.Open(); 
+    try 
+    { 
     mycom.ExecuteReader(); 
+    } 
+    finally 
+    { 
     conn.Close(); 
+    } 
     addTName.Text=""; 
    } 
   } 
@@ -131,8 +149,14 @@ namespace B2Bsite.admin
     mycom.Parameters.AddWithValue("@parentId",Session["strID"].ToString()); 
     mycom.Parameters.AddWithValue("@categoryName",straddXName); 
     conn.Open(); 
+    try 
+    { 
     mycom.ExecuteReader(); 
+    } 
+    finally 
+    { 
     conn.Close(); 
+    } 
     addXName.Text=""; 
    } 
   } 
@@ -160,8 +184,14 @@ namespace B2Bsite.admin
     SqlCommand tempcom=new SqlCommand(strSQL2,conn); 
     tempcom.Parameters.AddWithValue("@categoryId",Session["strID"].ToString()); 
     conn.Open(); 
+    try 
+    { 
     tempcom.ExecuteReader(); 
+    } 
+    finally 
+    { 
     conn.Close(); 
+    } 
        
     className.Text=""; 
    } 
