@@ -194,11 +194,11 @@ namespace B2Bsite
             // product is looked up again in the whole list bound here.
             DataTable rows = new DataTable();
             rows.Load(ModyDataReader);
-            foreach (DataRow row in rows.Rows)
+            for (int i = 0; i < rows.Rows.Count; i++)
             {
-                if (row["ProductId"].ToString() == productid)
+                if (rows.Rows[i]["ProductId"].ToString() == productid)
                 {
-                    this.DataGrid1.EditItemIndex = rows.Rows.IndexOf(row);
+                    this.DataGrid1.EditItemIndex = i;
                 }
             }
             this.DataGrid1.DataSource = rows;
