@@ -46,10 +46,10 @@ namespace B2Bsite
 		protected System.Web.UI.HtmlControls.HtmlImage myimg;
 
 
-		public int isubb=Convert.ToInt32(1);
-		public int isscript=Convert.ToInt32(0);
-		public int isflash=Convert.ToInt32(1);
-		public int isimg=Convert.ToInt32(1);
+		public int isubb=1;
+		public int isscript=0;
+		public int isflash=1;
+		public int isimg=1;
 
 		public int payment;
 
@@ -105,12 +105,12 @@ namespace B2Bsite
 					{
 						SqlConnection myConn=new SqlConnection(ConfigurationSettings.AppSettings["ConnStr"]);
 					
-						string myVar1 = Request.QueryString["id"].ToString(); 
+						string productId = Request.QueryString["id"].ToString(); 
 
 						string mySql = "SELECT * FROM Products where ProductId=@ProductId"; 
 					
 						SqlCommand MyCommand = new SqlCommand(mySql,myConn);		
-						MyCommand.Parameters.AddWithValue("@ProductId", myVar1);
+						MyCommand.Parameters.AddWithValue("@ProductId", productId);
 		
 						myConn.Open();
 					
@@ -200,13 +200,13 @@ namespace B2Bsite
 		{
 			if(Request.QueryString["id"] != null)
 			{
-				string a = TextBox3.Text;
-				string b = TextBox4.Text;
-				string c = TextBox5.Text;
-				string d = TextBox6.Text;
-				string f = TextBox2.Text;
+				string productPrice = TextBox3.Text;
+				string productQuantity = TextBox4.Text;
+				string productPost = TextBox5.Text;
+				string productFax = TextBox6.Text;
+				string productDetail = TextBox2.Text;
 
-				int n,m,l,o;
+				int productPayment,productRepair,productInvoice,productState;
 				
 				string filePath = uploadFile.PostedFile.FileName;
 				System.Drawing.Image image=null;
@@ -221,26 +221,26 @@ namespace B2Bsite
 				uploadFile.PostedFile.InputStream.Position=0;
 
 				if(this.RadioButton12.Checked==true)
-					n = 0;
+					productPayment = 0;
 				else if(this.RadioButton11.Checked==true)
-					n = 1;
+					productPayment = 1;
 				else
-					n = 2;
+					productPayment = 2;
 				
 				if(RadioButton16.Checked==true)
-					m = 1;
+					productRepair = 1;
 				else
-					m = 0;
+					productRepair = 0;
 				
 				if(RadioButton14.Checked==true)
-					l = 1;
+					productInvoice = 1;
 				else
-					l = 0;
+					productInvoice = 0;
 
 				if(this.RadioButton18.Checked==true)
-					o = 1;
+					productState = 1;
 				else
-					o = 0;
+					productState = 0;
 				
 				if(uploadFile.PostedFile.FileName != "" && System.IO.Path.GetExtension(uploadFile.PostedFile.FileName).ToLower() != ".gif" && System.IO.Path.GetExtension(uploadFile.PostedFile.FileName).ToLower() != ".jpg")
 					Response.Write("<Script>alert('上传的图片格式必须为gif或jpg!!')</Script>");
@@ -249,22 +249,22 @@ namespace B2Bsite
 
 					SqlConnection myConn=new SqlConnection(ConfigurationSettings.AppSettings["ConnStr"]);
 
-					string myVar1 = Request.QueryString["id"].ToString(); 
+					string productId = Request.QueryString["id"].ToString(); 
 
 					string mySql = "UPDATE Products set ProductPrice=@ProductPrice,ProductQuantity=@ProductQuantity,ProductPost=@ProductPost,ProductFax=@ProductFax,ProductDetail=@ProductDetail,ProductState=@ProductState,ProductRepair=@ProductRepair,ProductInvoice=@ProductInvoice,ProductPayment=@ProductPayment where ProductId=@ProductId and UserName=@UserName"; 
 
 				
 					SqlCommand MyCommand = new SqlCommand(mySql,myConn);		
-					MyCommand.Parameters.AddWithValue("@ProductPrice", a);
-					MyCommand.Parameters.AddWithValue("@ProductQuantity", b);
-					MyCommand.Parameters.AddWithValue("@ProductPost", c);
-					MyCommand.Parameters.AddWithValue("@ProductFax", d);
-					MyCommand.Parameters.AddWithValue("@ProductDetail", f);
-					MyCommand.Parameters.AddWithValue("@ProductState", o);
-					MyCommand.Parameters.AddWithValue("@ProductRepair", m);
-					MyCommand.Parameters.AddWithValue("@ProductInvoice", l);
-					MyCommand.Parameters.AddWithValue("@ProductPayment", n);
-					MyCommand.Parameters.AddWithValue("@ProductId", myVar1);
+					MyCommand.Parameters.AddWithValue("@ProductPrice", productPrice);
+					MyCommand.Parameters.AddWithValue("@ProductQuantity", productQuantity);
+					MyCommand.Parameters.AddWithValue("@ProductPost", productPost);
+					MyCommand.Parameters.AddWithValue("@ProductFax", productFax);
+					MyCommand.Parameters.AddWithValue("@ProductDetail", productDetail);
+					MyCommand.Parameters.AddWithValue("@ProductState", productState);
+					MyCommand.Parameters.AddWithValue("@ProductRepair", productRepair);
+					MyCommand.Parameters.AddWithValue("@ProductInvoice", productInvoice);
+					MyCommand.Parameters.AddWithValue("@ProductPayment", productPayment);
+					MyCommand.Parameters.AddWithValue("@ProductId", productId);
 					MyCommand.Parameters.AddWithValue("@UserName", Convert.ToString(Session["username"]));
 
 					myConn.Open();
