@@ -39,9 +39,9 @@ namespace B2Bsite
         public int CurPage;
         public int Tnum;
         public int EachPage;
-        public string username;
+        public string keyword;
         public string fangshi;
-        public string n;
+        public string state;
         public string productstore;
 
         /// <summary>
@@ -72,8 +72,8 @@ namespace B2Bsite
         /// </summary>
         private void Button1_Click(object sender, EventArgs e)
         {
-            this.username = this.TextBox1.Text;
-            if (this.username.Equals(""))
+            this.keyword = this.TextBox1.Text;
+            if (this.keyword.Equals(""))
             {
                 base.Response.Write("<script\tlanguage='JavaScript'>");
                 base.Response.Write("alert('请输入关键字')");
@@ -87,8 +87,8 @@ namespace B2Bsite
                 // name. A % or _ the user types still acts as a LIKE wildcard.
                 string cmdText = "Select * From Products Where ProductName Like '%' + @keyword + '%' And ProductState=@state And ProductStore=@store";
                 SqlCommand selectCommand = new SqlCommand(cmdText, selectConnection);
-                selectCommand.Parameters.Add(new SqlParameter("@keyword", this.username));
-                selectCommand.Parameters.Add(new SqlParameter("@state", this.n));
+                selectCommand.Parameters.Add(new SqlParameter("@keyword", this.keyword));
+                selectCommand.Parameters.Add(new SqlParameter("@state", this.state));
                 selectCommand.Parameters.Add(new SqlParameter("@store", this.productstore));
                 selectConnection.Open();
                 SqlDataReader sdr = selectCommand.ExecuteReader();
@@ -107,8 +107,8 @@ namespace B2Bsite
                     sdr.Close();
                     cmdText = "Select * From Products Where ProductName Like '%' + @keyword + '%' And ProductState=@state And ProductStore=@store";
                     selectCommand = new SqlCommand(cmdText, selectConnection);
-                    selectCommand.Parameters.Add(new SqlParameter("@keyword", this.username));
-                    selectCommand.Parameters.Add(new SqlParameter("@state", this.n));
+                    selectCommand.Parameters.Add(new SqlParameter("@keyword", this.keyword));
+                    selectCommand.Parameters.Add(new SqlParameter("@state", this.state));
                     selectCommand.Parameters.Add(new SqlParameter("@store", this.productstore));
                     sdr = selectCommand.ExecuteReader();
                     this.DataGrid1.DataSource = sdr;
@@ -136,7 +136,7 @@ namespace B2Bsite
             updateCommand1.ExecuteNonQuery();
             cmdText = "select * from Products where ProductState=@state And UserName=@user";
             updateCommand1 = new SqlCommand(cmdText, updateConnection1);
-            updateCommand1.Parameters.Add(new SqlParameter("@state", this.n));
+            updateCommand1.Parameters.Add(new SqlParameter("@state", this.state));
             updateCommand1.Parameters.Add(new SqlParameter("@user", this.productstore));
             SqlDataReader ModyDataReader = updateCommand1.ExecuteReader();
             this.DataGrid1.DataSource = ModyDataReader;
@@ -162,7 +162,7 @@ namespace B2Bsite
             updateCommand1.ExecuteNonQuery();
             cmdText = "select * from Products where ProductState=@state And UserName=@user";
             updateCommand1 = new SqlCommand(cmdText, updateConnection1);
-            updateCommand1.Parameters.Add(new SqlParameter("@state", this.n));
+            updateCommand1.Parameters.Add(new SqlParameter("@state", this.state));
             updateCommand1.Parameters.Add(new SqlParameter("@user", this.productstore));
             SqlDataReader ModyDataReader = updateCommand1.ExecuteReader();
             this.DataGrid1.DataSource = ModyDataReader;
@@ -187,7 +187,7 @@ namespace B2Bsite
             this.DataGrid1.EditItemIndex = e.Item.ItemIndex;
             cmdText = "select * from Products where ProductState=@state And UserName=@user";
             updateCommand1 = new SqlCommand(cmdText, updateConnection1);
-            updateCommand1.Parameters.Add(new SqlParameter("@state", this.n));
+            updateCommand1.Parameters.Add(new SqlParameter("@state", this.state));
             updateCommand1.Parameters.Add(new SqlParameter("@user", this.productstore));
             SqlDataReader ModyDataReader = updateCommand1.ExecuteReader();
             // The clicked row's index counts within the page or search results shown, so the
@@ -247,7 +247,7 @@ namespace B2Bsite
         }
 
         /// <summary>
-        /// Load fires before postback event handlers, so n is already set when they run.
+        /// Load fires before postback event handlers, so state is already set when they run.
         /// </summary>
         private void Page_Load(object sender, EventArgs e)
         {
@@ -261,14 +261,14 @@ namespace B2Bsite
             }
             else
             {
-                this.n = "1";
+                this.state = "1";
                 if (!base.Page.IsPostBack)
                 {
                     this.productstore = base.Session["username"].ToString();
                     SqlConnection myConnection = new SqlConnection(ConfigurationSettings.AppSettings["ConnStr"]);
                     string SQLString = "select * from Products where ProductState=@state And UserName=@user";
                     SqlDataAdapter sqlComm = new SqlDataAdapter(SQLString, myConnection);
-                    sqlComm.SelectCommand.Parameters.Add(new SqlParameter("@state", this.n));
+                    sqlComm.SelectCommand.Parameters.Add(new SqlParameter("@state", this.state));
                     sqlComm.SelectCommand.Parameters.Add(new SqlParameter("@user", this.productstore));
                     DataSet MyDataSet = new DataSet();
                     sqlComm.Fill(MyDataSet, "Table");

@@ -40,9 +40,9 @@ namespace B2Bsite
         public int Tnum;
         public int EachPage;
         public string productstore;
-        public string username;
+        public string keyword;
         public string fangshi;
-        public string n;
+        public string state;
 
         /// <summary>
         /// Goes through a redirect so the paging code in Page_Load handles the new ?Page.
@@ -72,8 +72,8 @@ namespace B2Bsite
         /// </summary>
         private void Button1_Click(object sender, EventArgs e)
         {
-            this.username = this.TextBox1.Text;
-            if (this.username == "")
+            this.keyword = this.TextBox1.Text;
+            if (this.keyword == "")
             {
                 base.Response.Write("<script\tlanguage='JavaScript'>");
                 base.Response.Write("alert('请输入关键字')");
@@ -87,8 +87,8 @@ namespace B2Bsite
                 // Any % or _ the user types still works as a wildcard.
                 string cmdText = "Select * From Products Where ProductName Like '%' + @keyword + '%' And ProductState=@state And UserName=@user";
                 SqlCommand selectCommand = new SqlCommand(cmdText, selectConnection);
-                selectCommand.Parameters.Add(new SqlParameter("@keyword", this.username));
-                selectCommand.Parameters.Add(new SqlParameter("@state", this.n));
+                selectCommand.Parameters.Add(new SqlParameter("@keyword", this.keyword));
+                selectCommand.Parameters.Add(new SqlParameter("@state", this.state));
                 selectCommand.Parameters.Add(new SqlParameter("@user", this.productstore));
                 selectConnection.Open();
                 SqlDataReader sdr = selectCommand.ExecuteReader();
@@ -105,8 +105,8 @@ namespace B2Bsite
                     sdr.Close();
                     cmdText = "Select * From Products Where ProductName Like '%' + @keyword + '%' And ProductState=@state And UserName=@user";
                     selectCommand = new SqlCommand(cmdText, selectConnection);
-                    selectCommand.Parameters.Add(new SqlParameter("@keyword", this.username));
-                    selectCommand.Parameters.Add(new SqlParameter("@state", this.n));
+                    selectCommand.Parameters.Add(new SqlParameter("@keyword", this.keyword));
+                    selectCommand.Parameters.Add(new SqlParameter("@state", this.state));
                     selectCommand.Parameters.Add(new SqlParameter("@user", this.productstore));
                     sdr = selectCommand.ExecuteReader();
                     this.DataGrid1.DataSource = sdr;
@@ -134,7 +134,7 @@ namespace B2Bsite
             updateCommand1.ExecuteNonQuery();
             cmdText = "select * from Products where ProductState=@state And UserName=@user";
             updateCommand1 = new SqlCommand(cmdText, updateConnection1);
-            updateCommand1.Parameters.Add(new SqlParameter("@state", this.n));
+            updateCommand1.Parameters.Add(new SqlParameter("@state", this.state));
             updateCommand1.Parameters.Add(new SqlParameter("@user", this.productstore));
             SqlDataReader ModyDataReader = updateCommand1.ExecuteReader();
             this.DataGrid1.DataSource = ModyDataReader;
@@ -160,7 +160,7 @@ namespace B2Bsite
             updateCommand1.ExecuteNonQuery();
             cmdText = "select * from Products where ProductState=@state And UserName=@user";
             updateCommand1 = new SqlCommand(cmdText, updateConnection1);
-            updateCommand1.Parameters.Add(new SqlParameter("@state", this.n));
+            updateCommand1.Parameters.Add(new SqlParameter("@state", this.state));
             updateCommand1.Parameters.Add(new SqlParameter("@user", this.productstore));
             SqlDataReader ModyDataReader = updateCommand1.ExecuteReader();
             this.DataGrid1.DataSource = ModyDataReader;
@@ -184,7 +184,7 @@ namespace B2Bsite
             this.DataGrid1.EditItemIndex = e.Item.ItemIndex;
             cmdText = "select * from Products where ProductState=@state And UserName=@user";
             updateCommand1 = new SqlCommand(cmdText, updateConnection1);
-            updateCommand1.Parameters.Add(new SqlParameter("@state", this.n));
+            updateCommand1.Parameters.Add(new SqlParameter("@state", this.state));
             updateCommand1.Parameters.Add(new SqlParameter("@user", this.productstore));
             SqlDataReader ModyDataReader = updateCommand1.ExecuteReader();
             // The clicked row's index counts within the page or search results shown, so the
@@ -245,7 +245,7 @@ namespace B2Bsite
         }
 
         /// <summary>
-        /// Load runs before the postback handlers, so they always see n set.
+        /// Load runs before the postback handlers, so they always see state set.
         /// </summary>
         private void Page_Load(object sender, EventArgs e)
         {
@@ -259,14 +259,14 @@ namespace B2Bsite
             }
             else
             {
-                this.n = "0";
+                this.state = "0";
                 if (!base.Page.IsPostBack)
                 {
                     this.productstore = base.Session["username"].ToString();
                     SqlConnection myConnection = new SqlConnection(ConfigurationSettings.AppSettings["ConnStr"]);
                     string SQLString = "select * from Products where ProductState=@state And UserName=@user";
                     SqlDataAdapter sqlComm = new SqlDataAdapter(SQLString, myConnection);
-                    sqlComm.SelectCommand.Parameters.Add(new SqlParameter("@state", this.n));
+                    sqlComm.SelectCommand.Parameters.Add(new SqlParameter("@state", this.state));
                     sqlComm.SelectCommand.Parameters.Add(new SqlParameter("@user", this.productstore));
                     DataSet MyDataSet = new DataSet();
                     sqlComm.Fill(MyDataSet, "Table");
