@@ -64,8 +64,8 @@ namespace B2Bsite
 		public string second;
 		public string time;
 
-		public int n;
-		public int j;
+		public int year;
+		public int month;
 		
 		public string img;
 
@@ -88,14 +88,14 @@ namespace B2Bsite
 
 			beginTime = DateTime.Now.Date;
 
-			n=System.DateTime.Now.Year;
-			j = System.DateTime.Now.Month;
+			year=System.DateTime.Now.Year;
+			month = System.DateTime.Now.Month;
 
 			if(!IsPostBack)
 			{
-			for(int i=1;i<=30&&i<=DateTime.DaysInMonth(n,j);i++)
+			for(int i=1;i<=30&&i<=DateTime.DaysInMonth(year,month);i++)
 			{
-				DropDownList1.Items.Add(new ListItem(n.ToString()+"-"+j.ToString()+"-"+i.ToString() ,i.ToString()));
+				DropDownList1.Items.Add(new ListItem(year.ToString()+"-"+month.ToString()+"-"+i.ToString() ,i.ToString()));
 			}
 
 			for(int i=0;i<24;i++)
@@ -186,7 +186,7 @@ namespace B2Bsite
 					hour=DropDownList2.SelectedValue;
 					minute=DropDownList3.SelectedValue;
 					second=Dropdownlist4.SelectedValue;
-					this.time=n+"-"+j+"-"+date+" "+hour+":"+minute+":"+second;
+					this.time=year+"-"+month+"-"+date+" "+hour+":"+minute+":"+second;
 	
 
 		
