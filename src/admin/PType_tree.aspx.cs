@@ -10,7 +10,6 @@ namespace B2Bsite.admin
 
   public System.Data.SqlClient.SqlConnection conn=new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings["ConnStr"]); 
   protected Microsoft.Web.UI.WebControls.TreeView TreeView1; 
-  protected Microsoft.Web.UI.WebControls.TreeView TreeBiew1; 
 
   private void Page_Load(object sender, System.EventArgs e) 
   { 
