@@ -48,8 +48,7 @@ namespace B2Bsite
                     // Only the first matching row is shown. With none, the text area stays empty.
                     if (sdr.Read())
                     {
-                        string productstore = sdr["DianPuGongGao"].ToString();
-                        this.TEXTAREA1.Value = productstore;
+                        this.TEXTAREA1.Value = sdr["DianPuGongGao"].ToString();
                     }
                     sdr.Close();
                     displayConnection.Close();
