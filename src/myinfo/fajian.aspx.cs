@@ -20,12 +20,12 @@ namespace B2Bsite.myinfo
   private ICollection CreateSource() 
   { 
    //用于创建查询时返回的数据集合，例如返回DataView 
-   string nn=Session["username"].ToString(); 
+   string username=Session["username"].ToString(); 
    
    string strSQL_2="select * from tells where sender=@sender"; 
    DataSet ds=new DataSet(); 
    SqlDataAdapter mycom=new SqlDataAdapter(strSQL_2,conn); 
-   mycom.SelectCommand.Parameters.AddWithValue("@sender",nn); 
+   mycom.SelectCommand.Parameters.AddWithValue("@sender",username); 
    conn.Open(); 
    mycom.Fill(ds,"mytable"); 
    conn.Close(); 

@@ -17,10 +17,10 @@ namespace B2Bsite.myinfo
   } 
   public void lx() 
   { 
-   string para=Session["username"].ToString(); 
+   string username=Session["username"].ToString(); 
    string strSQL_2="select  DISTINCT top 10 sender from tells where incepter=@incepter"; 
    SqlCommand mycom=new SqlCommand(strSQL_2,conn); 
-   mycom.Parameters.AddWithValue("@incepter",para); 
+   mycom.Parameters.AddWithValue("@incepter",username); 
    conn.Open(); 
    SqlDataReader reader=mycom.ExecuteReader(); 
    while(reader.Read())           

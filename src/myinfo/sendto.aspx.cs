@@ -54,14 +54,14 @@ namespace B2Bsite.myinfo
    { 
     string strSender=Session["username"].ToString(); 
     string receiver=this.incept.Text; 
-    string p=this.content.Text; 
-    string p2=this.topic.Text; 
+    string strContent=this.content.Text; 
+    string strTopic=this.topic.Text; 
     string strSQL_4="insert into tells(content,sender,incepter,topic,islook) values(@content,@sender,@incepter,@topic,'否')"; 
     SqlCommand mycom1=new SqlCommand(strSQL_4,conn); 
-    mycom1.Parameters.AddWithValue("@content",p); 
+    mycom1.Parameters.AddWithValue("@content",strContent); 
     mycom1.Parameters.AddWithValue("@sender",strSender); 
     mycom1.Parameters.AddWithValue("@incepter",receiver); 
-    mycom1.Parameters.AddWithValue("@topic",p2); 
+    mycom1.Parameters.AddWithValue("@topic",strTopic); 
     conn.Open(); 
     mycom1.ExecuteNonQuery(); 
     conn.Close(); 

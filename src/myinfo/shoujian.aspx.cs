@@ -33,11 +33,11 @@ namespace B2Bsite.myinfo
   } 
   private ICollection CreateSource()  
   { 
-   string para=Session["username"].ToString(); 
+   string username=Session["username"].ToString(); 
    string strSQL_2="select * from tells where incepter=@incepter and islook='否'"; 
    DataSet ds=new DataSet();        //建立DataSet对象,以内存为基础的数据集合 
    SqlDataAdapter mycom=new SqlDataAdapter(strSQL_2,conn); 
-   mycom.SelectCommand.Parameters.AddWithValue("@incepter",para); 
+   mycom.SelectCommand.Parameters.AddWithValue("@incepter",username); 
    conn.Open(); 
    mycom.Fill(ds,"mytable"); 
    conn.Close(); 
