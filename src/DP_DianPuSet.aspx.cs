@@ -127,7 +127,6 @@ namespace B2Bsite
 			else			
 				name=Session["username"].ToString();		
 
-			string uploadfile=uploadFile.PostedFile.FileName;			
 			System.Drawing.Image img=null;
 			try
 			{
@@ -192,7 +191,6 @@ namespace B2Bsite
 			
 			System.IO.Stream StreamObject= Request.Files["uploadFile"].InputStream;
 			int langth=Request.Files["uploadFile"].ContentLength ;
-			string  Type=Request.Files["uploadFile"].ContentType;
 			byte[] byte1=new byte[langth];
 			StreamObject.Read(byte1,0,langth); 
 			//更新DianPuDetail数据库的图片信息

@@ -120,7 +120,6 @@ namespace B2Bsite
 
 			
 			
-			string uploadfile=uploadFile.PostedFile.FileName;
 			
 			System.Drawing.Image img=null;
 			try
@@ -209,7 +208,6 @@ namespace B2Bsite
 			
 					System.IO.Stream StreamObject= Request.Files["uploadFile"].InputStream;
 					int langth=Request.Files["uploadFile"].ContentLength ;
-					string  Type=Request.Files["uploadFile"].ContentType;
 					byte[] byte1=new byte[langth];
 					StreamObject.Read(byte1,0,langth); 
 					//更新DianPuDetail数据库的图片信息 ,查询2个语句执行最后添加的数据,如果用插入操作中的唯一ID,

@@ -155,7 +155,6 @@ namespace B2Bsite
 				myReader1.Close();
 				myConn1.Close();
 
-				string filePath = uploadFile.PostedFile.FileName;
 				System.Drawing.Image image=null;
 				try
 				{
@@ -267,8 +266,6 @@ namespace B2Bsite
 				
 						//获取文件长度  
 						int imgLength=Request.Files["uploadFile"].ContentLength;  
-						//获取文件类型  
-						string imgType=Request.Files["uploadFile"].ContentType;  
 				
 						//创建缓冲区  
 						byte[] imgBytes=new byte[imgLength];  
