@@ -267,11 +267,11 @@ namespace B2Bsite
                     this.productstore = base.Session["username"].ToString();
                     SqlConnection myConnection = new SqlConnection(ConfigurationSettings.AppSettings["ConnStr"]);
                     string SQLString = "select * from Products where ProductState=@state And UserName=@user";
-                    SqlDataAdapter sqlComm = new SqlDataAdapter(SQLString, myConnection);
-                    sqlComm.SelectCommand.Parameters.Add(new SqlParameter("@state", this.state));
-                    sqlComm.SelectCommand.Parameters.Add(new SqlParameter("@user", this.productstore));
+                    SqlDataAdapter sqlAdapter = new SqlDataAdapter(SQLString, myConnection);
+                    sqlAdapter.SelectCommand.Parameters.Add(new SqlParameter("@state", this.state));
+                    sqlAdapter.SelectCommand.Parameters.Add(new SqlParameter("@user", this.productstore));
                     DataSet MyDataSet = new DataSet();
-                    sqlComm.Fill(MyDataSet, "Table");
+                    sqlAdapter.Fill(MyDataSet, "Table");
                     PagedDataSource objPds = new PagedDataSource();
                     objPds.DataSource = MyDataSet.Tables["Table"].DefaultView;
                     objPds.AllowPaging = true;

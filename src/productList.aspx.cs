@@ -176,9 +176,9 @@ namespace B2Bsite
 			}
 			strSql+=") and ProductState=0 order by ProductId desc";
 
-			SqlDataAdapter mydr=new SqlDataAdapter(strSql,myConn);
+			SqlDataAdapter myadap=new SqlDataAdapter(strSql,myConn);
 			DataSet ds=new DataSet();
-			mydr.Fill(ds,"Table");
+			myadap.Fill(ds,"Table");
 			PagedDataSource objPds = new PagedDataSource();
 			objPds.DataSource=ds.Tables["Table"].DefaultView;
 			objPds.AllowPaging = true;

@@ -101,10 +101,10 @@ namespace B2Bsite
 
 					// The closed connection can be reused here because Fill opens and closes it
 					// itself.
-					SqlDataAdapter mydr1=new SqlDataAdapter(strSql1,myConn);
-					mydr1.SelectCommand.Parameters.Add(new SqlParameter("@userName",dianpuuser));
+					SqlDataAdapter myadap=new SqlDataAdapter(strSql1,myConn);
+					myadap.SelectCommand.Parameters.Add(new SqlParameter("@userName",dianpuuser));
 					DataSet ds1=new DataSet();
-					mydr1.Fill(ds1,"Table");
+					myadap.Fill(ds1,"Table");
 					PagedDataSource objPds = new PagedDataSource();
 					objPds.DataSource=ds1.Tables["Table"].DefaultView;
 					objPds.AllowPaging = true;
