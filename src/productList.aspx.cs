@@ -84,11 +84,11 @@ namespace B2Bsite
 				// matches it.
 				if (mydr1.Read())
 				{
-					DataRow mydainpurow = myTable.NewRow();
+					DataRow mytyperow = myTable.NewRow();
 
-					mydainpurow["category_ID"]=mydr1["category_ID"].ToString();
-					mydainpurow["category_name"]=mydr1["category_name"].ToString();
-					myTable.Rows.Add(mydainpurow);
+					mytyperow["category_ID"]=mydr1["category_ID"].ToString();
+					mytyperow["category_name"]=mydr1["category_name"].ToString();
+					myTable.Rows.Add(mytyperow);
 				}
 				mydr1.Close();
 				conn.Close();
@@ -148,11 +148,11 @@ namespace B2Bsite
 				tempStr+="</a>";
 				ClassList(mydr["category_ID"].ToString());
 				//向myTable中添加纪录
-				DataRow mydainpurow = myTable.NewRow();
+				DataRow mytyperow = myTable.NewRow();
 
-				mydainpurow["category_ID"]=mydr["category_ID"].ToString();
-				mydainpurow["category_name"]=mydr["category_name"].ToString();
-				myTable.Rows.Add(mydainpurow);
+				mytyperow["category_ID"]=mydr["category_ID"].ToString();
+				mytyperow["category_name"]=mydr["category_name"].ToString();
+				myTable.Rows.Add(mytyperow);
 
 			} 
 			str1+=tempStr;
