@@ -34,15 +34,15 @@ namespace B2Bsite
 					Response.Redirect("User_login.aspx?msg="+Server.UrlEncode("SelectPT.aspx"));
 
 				//给下拉菜单添加数据源
-				if(this.ListBoxDateBind(ListBox1,"0"))
+				if(this.ListBoxDataBind(ListBox1,"0"))
 				{
-					if(this.ListBoxDateBind(ListBox2,ListBox1.SelectedValue))
+					if(this.ListBoxDataBind(ListBox2,ListBox1.SelectedValue))
 					{
-						if(this.ListBoxDateBind(ListBox3,ListBox2.SelectedValue))
+						if(this.ListBoxDataBind(ListBox3,ListBox2.SelectedValue))
 						{
-							if(this.ListBoxDateBind(ListBox4,ListBox3.SelectedValue))
+							if(this.ListBoxDataBind(ListBox4,ListBox3.SelectedValue))
 							{
-								this.ListBoxDateBind(ListBox5,ListBox4.SelectedValue);				
+								this.ListBoxDataBind(ListBox5,ListBox4.SelectedValue);				
 							}
 						}
 					}
@@ -54,7 +54,7 @@ namespace B2Bsite
 		}
 
 		//下拉菜单数据绑定
-		private bool ListBoxDateBind(ListBox ListBox,string strID)
+		private bool ListBoxDataBind(ListBox ListBox,string strID)
 		{
 			string _strSql="SELECT * FROM PType where parentId=@parentId";
 			SqlCommand myCommand=new SqlCommand(_strSql,conn);
@@ -148,13 +148,13 @@ namespace B2Bsite
 		//ListBox1.SelectedIndexChanged事件
 		private void ListBox1_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if(this.ListBoxDateBind(ListBox2,ListBox1.SelectedValue))
+			if(this.ListBoxDataBind(ListBox2,ListBox1.SelectedValue))
 			{
-				if(this.ListBoxDateBind(ListBox3,ListBox2.SelectedValue))
+				if(this.ListBoxDataBind(ListBox3,ListBox2.SelectedValue))
 				{
-					if(this.ListBoxDateBind(ListBox4,ListBox3.SelectedValue))
+					if(this.ListBoxDataBind(ListBox4,ListBox3.SelectedValue))
 					{
-						this.ListBoxDateBind(ListBox5,ListBox4.SelectedValue);				
+						this.ListBoxDataBind(ListBox5,ListBox4.SelectedValue);				
 					}
 				}
 			}
@@ -163,11 +163,11 @@ namespace B2Bsite
 		//ListBox2.SelectedIndexChanged
 		private void ListBox2_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if(this.ListBoxDateBind(ListBox3,ListBox2.SelectedValue))
+			if(this.ListBoxDataBind(ListBox3,ListBox2.SelectedValue))
 			{
-				if(this.ListBoxDateBind(ListBox4,ListBox3.SelectedValue))
+				if(this.ListBoxDataBind(ListBox4,ListBox3.SelectedValue))
 				{
-					this.ListBoxDateBind(ListBox5,ListBox4.SelectedValue);				
+					this.ListBoxDataBind(ListBox5,ListBox4.SelectedValue);				
 				}
 			}
 			SelectName();
@@ -175,9 +175,9 @@ namespace B2Bsite
 		//ListBox3.SelectedIndexChanged
 		private void ListBox3_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if(this.ListBoxDateBind(ListBox4,ListBox3.SelectedValue))
+			if(this.ListBoxDataBind(ListBox4,ListBox3.SelectedValue))
 			{
-				this.ListBoxDateBind(ListBox5,ListBox4.SelectedValue);				
+				this.ListBoxDataBind(ListBox5,ListBox4.SelectedValue);				
 			}
 			SelectName();
 		}
@@ -185,7 +185,7 @@ namespace B2Bsite
 		//ListBox4.SelectedIndexChanged
 		private void ListBox4_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			this.ListBoxDateBind(ListBox5,ListBox4.SelectedValue);							
+			this.ListBoxDataBind(ListBox5,ListBox4.SelectedValue);							
 			SelectName();
 		}
 
